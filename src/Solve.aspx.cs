@@ -104,9 +104,9 @@ public class MathOnlineConverter
         List<String> result = new List<String>();
 
         string current = "";
-        for (int i = 0; i < query.Length; i++)
+        for (int i = 0; i <= query.Length; i++)
         {
-            if (isLetter(query[i]))
+            if (i < query.Length && isLetter(query[i]))
             {
                 current += query[i];
             }
