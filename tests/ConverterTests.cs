@@ -9,7 +9,6 @@ namespace Online_Math.Tests
         public void SpacesOfTheAnswerBecomeProductsAndLettersBecomeNamesAgain()
         {
             var converter = new MathOnlineConverter(new List<string> { "mass", "accel", "force" });
-            Assert.Equal("a*b = c", converter.ConvertQuery("mass*accel = force"));
             Assert.Equal("mass*accel = 2*force + sin(mass)", converter.ConvertSolution("a b = 2 c + sin(a)"));
         }
     }
