@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -137,9 +138,10 @@ public class MathOnlineConverter
             query = query.Replace(IndependentVariable, "x");
         }
 
-        foreach (string key in replace.Keys)
+        string names = string.Join("|", replace.Keys.Where(key => key != "").Select(Regex.Escape));
+        if (names != "")
         {
-            query = query.Replace(key, replace[key]);
+            query = Regex.Replace(query, names, match => replace[match.Value]);
         }
 
         return query;
@@ -179,7 +181,7 @@ public class MathOnlineConverter
         return new string(answerChars);
     }
 
-    private static string replaceFromWolfram(string text, char oldValue, string newValue)
+    private static string replaceFromWolfram(string text, Dictionary<char, string> names)
     {
         char[] textChars = text.ToCharArray();
         for (int z = 0; z < textChars.Length; z++)
@@ -195,13 +197,14 @@ public class MathOnlineConverter
             {
                 n = textChars[z + 1];
             }
-            if (isLetter(c) && c == oldValue)
+            if (isLetter(c) && names.ContainsKey(c))
             {
 
                 if (!isLetter(p) && !isLetter(n))
                 {
-                    text = text.Substring(0, z) + newValue + text.Substring(z+1);
+                    text = text.Substring(0, z) + names[c] + text.Substring(z+1);
                     textChars = text.ToCharArray();
+                    z += names[c].Length - 1;
                 }
             }
         }
@@ -212,22 +215,23 @@ public class MathOnlineConverter
     public string ConvertSolution(string answer)
     {
         answer = convertSpacesToAsteriscs(answer);
+        Dictionary<char, string> names = new Dictionary<char, string>();
 
         if (DependentVariable != "")
         {
-            answer = replaceFromWolfram(answer, 'y', DependentVariable);
+            names['y'] = DependentVariable;
         }
         if (IndependentVariable != "")
         {
-            answer = replaceFromWolfram(answer, 'x', IndependentVariable);
+            names['x'] = IndependentVariable;
         }
 
         foreach (string key in replace.Keys)
         {
-            answer = replaceFromWolfram(answer, replace[key][0], key);
+            names[replace[key][0]] = key;
         }
 
-        return answer;
+        return replaceFromWolfram(answer, names);
     }
 
     /*
@@ -261,9 +265,9 @@ public class MathOnlineConverter
         result += "<br/>";
         foreach (string key in replace.Keys)
         {
-            result += "<b>" + replace[key] + "</b> = " + key + ", ";
+            result += "<b>" + replace[key] + "</b> = " + HttpUtility.HtmlEncode(key) + ", ";
         }
-        result+= " | " + query;
+        result+= " | " + HttpUtility.HtmlEncode(query);
 
         result += "<br/><br/><br/><br/>";
 
@@ -274,8 +278,8 @@ public class MathOnlineConverter
             result += "<p><b>" + pod.Title + "</b></p>";
             foreach (var subpod in pod.SubPods)
             {
-                result += "<p>" + ConvertSolution(subpod.PodText) + "</p>";
-                result += "<p><img width=" + subpod.PodImage.Width + " height=" + subpod.PodImage.Height + " src='" + subpod.PodImage.Location.ToString() + "' alt='" + subpod.PodImage.HoverText + "' /></p>";
+                result += "<p>" + HttpUtility.HtmlEncode(ConvertSolution(subpod.PodText)) + "</p>";
+                result += "<p><img width=" + subpod.PodImage.Width + " height=" + subpod.PodImage.Height + " src='" + subpod.PodImage.Location.ToString() + "' alt='" + HttpUtility.HtmlEncode(subpod.PodImage.HoverText) + "' /></p>";
             }
         }
         result += "</td></tr></table>";
@@ -315,9 +319,9 @@ public class MathOnlineConverter
         result += "<br/>";
         foreach (string key in replace.Keys)
         {
-            result += "<b>" + replace[key] + "</b> = " + key + ", ";
+            result += "<b>" + replace[key] + "</b> = " + HttpUtility.HtmlEncode(key) + ", ";
         }
-        result += " | " + query;
+        result += " | " + HttpUtility.HtmlEncode(query);
 
         result += "<br/>";
 
@@ -332,7 +336,7 @@ public class MathOnlineConverter
             foreach (var subpod in pod.SubPods)
             {
                 result += "<li>";
-                result += "<p>" + ConvertSolution(subpod.PodText) + "</p>";
+                result += "<p>" + HttpUtility.HtmlEncode(ConvertSolution(subpod.PodText)) + "</p>";
                 result += "<img src='https://chart.googleapis.com/chart?cht=tx&chs=20&chf=bg,s,FFFFFF00&chl=" + HttpUtility.UrlEncodeUnicode(ConvertSolution(subpod.PodText) ) + "' />";
 
                 result += "</li>";

@@ -107,6 +107,11 @@ namespace Online_Math.Tests
             string page = Solve("mass*accel = force", "", "", "mass", "accel", "force");
             Assert.Contains("<p>mass = force/accel</p>", page);
             Assert.Contains("goToResultsAnchor();", page);
+            // Letters that are also constants' names don't merge, an empty constant is passed over, the query shows as text.
+            Assert.Contains("<p>b = 2*a + 1</p>", Solve("b = 2*a + 1", "", "", "b", "", "a"));
+            page = Solve("y < 5", "", "");
+            Assert.Contains("| y &lt; 5<br/>", page);
+            Assert.Contains("<p>y &lt; 5</p>", page);
         }
 
         [Fact]
