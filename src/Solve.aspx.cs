@@ -26,10 +26,9 @@ public class MathOnlineConverter
 
     private static bool isLetter(char c)
     {
-        int value = (int)c;
-        if (value >= (int)'a' && value <= (int)'z')
+        if (c >= 'a' && c <= 'z')
             return true;
-        if (value >= (int)'A' && value <= (int)'Z')
+        if (c >= 'A' && c <= 'Z')
             return true;
 
         return false;
@@ -37,8 +36,7 @@ public class MathOnlineConverter
 
     private static bool isNumber(char c)
     {
-        int value = (int)c;
-        if (value >= (int)'0' && value <= (int)'9')
+        if (c >= '0' && c <= '9')
             return true;
 
         return false;
